@@ -6,8 +6,8 @@ using Xunit;
 // The engine's state is static.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>One test a job, through the example's scenes and the stand-in's frames, keys and clicks.</summary>
-public class JobTests
+/// <summary>One test a job, through the example's scenes and the stand-in's frames, keys and clicks, then the rules they rest on.</summary>
+public class GameTests
 {
     private static readonly KeyCode[] None = { }, Down = { KeyCode.DownArrow }, Up = { KeyCode.UpArrow };
 
@@ -291,52 +291,33 @@ public class JobTests
         Assert.Equal("MainMenuScene", Engine.Scene);
         Assert.NotNull(Object.FindObjectOfType<MiniGameController>());
     }
-}
 
-/// <summary>The rules that the jobs rest on.</summary>
-public class RuleTests
-{
-    private static readonly KeyCode[] None = { }, Down = { KeyCode.DownArrow };
-
-    private static void Open()
-    {
-        Scenes.Register();
-        Engine.Load("MainScene");
-        Engine.Frame(None);
-    }
+    // The rules that the jobs rest on.
 
     [Fact]
     public void TheMealFollowsTheHourAndAFullBladderEndsTheGameWhileEating()
     {
         Open();
-        PlayerProperties player = Object.FindObjectOfType<PlayerProperties>();
         TimeManager clock = Object.FindObjectOfType<TimeManager>();
-        Object.Instantiate(Engine.Objects.Find(o => o.name == "EatingStop" && !o.activeSelf).GetComponent<GroundTile>(),
-            new Vector3(player.transform.position.x, 0f), Quaternion.identity);
-        Engine.Frame(Down);
-        Assert.False(Scenes.Find("EndScreen").activeSelf);
-        for (int frame = 0; frame < 299; frame++)
-        {
-            Engine.Frame(Down);
-        }
-        Assert.True(Scenes.Find("EndScreen").activeSelf);
+        StopHere("EatingStop");
+        Run(1, Down);
+        Assert.False(Shown("EndScreen"));
+        Run(299, Down);
+        Assert.True(Shown("EndScreen"));
         // Calories by hour from midnight: dangerous, breakfast, snack, lunch, snack, dinner, dangerous.
         int[] calories = { 100, 100, 100, 100, 100, 100, 100, 225, 225, 225, 225, 225, 750, 750, 225, 225, 225, 225, 300, 300, 100, 100, 100, 100 };
         for (int hour = 0; hour < 24; hour++)
         {
             int now = clock.CurrentHour;
-            float stomach = player.Stomach;
-            Engine.Frame(Down);
-            Assert.Equal(calories[now] / 200f, player.Stomach - stomach, 0.01f);
-            for (int frame = 0; frame < 599; frame++)
-            {
-                Engine.Frame(Down);
-            }
+            float stomach = Player.Stomach;
+            Run(1, Down);
+            Assert.Equal(calories[now] / 200f, Player.Stomach - stomach, 0.01f);
+            Run(599, Down);
         }
     }
 
     [Fact]
-    public void TheWeightedTileChoiceStaysWithinTheWeightsAndFavoursNoneButTheFirstLess()
+    public void TheWeightedTileChoiceStaysWithinTheWeightsAndMakesTheFirstRarest()
     {
         Open();
         TileSpawner spawner = Object.FindObjectOfType<TileSpawner>();
@@ -356,12 +337,9 @@ public class RuleTests
         {
             Open();
             Transform hazard = Scenes.Find("Responsibility").transform;
-            for (int frame = 0; frame < 320; frame++)
-            {
-                Engine.Frame(keys);
-            }
+            Run(320, keys);
             float x = hazard.position.x;
-            Engine.Frame(keys);
+            Run(1, keys);
             Assert.Equal(speed, hazard.position.x - x, 5);
         }
     }
