@@ -42,13 +42,16 @@ public class GameTests
     /// <summary>How far one frame of walking takes the player, on a frame that no brick holds him.</summary>
     private static float Speed()
     {
-        float x;
-        do
+        for (int frame = 0; frame < 100; frame++)
         {
-            x = At.x;
+            float x = At.x;
             Walk(1);
-        } while (Player.IsStuck);
-        return At.x - x;
+            if (!Player.IsStuck)
+            {
+                return At.x - x;
+            }
+        }
+        return 0f;
     }
 
     /// <summary>Lays a tile of the stop's prefab under the player, or ahead of him.</summary>
@@ -77,7 +80,7 @@ public class GameTests
         float first = Speed();
         Walk(320);
         Assert.Equal(0.05f, first, 4);
-        Assert.True(Speed() > first);
+        Assert.Equal(first + 0.0001f, Speed(), 5);
         Transform camera = Scenes.Find("Camera").transform;
         Assert.Equal(At.x + 3f, camera.position.x, 3);
         Rect rect = camera.GetComponent<Camera>().rect;
