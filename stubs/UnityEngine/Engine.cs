@@ -60,7 +60,7 @@ namespace UnityEngine
             {
                 Send(clicked, "OnMouseDown");
             }
-            foreach (MonoBehaviour behaviour in Behaviours())
+            foreach (MonoBehaviour behaviour in Behaviours().Where(b => b.started))
             {
                 Call(behaviour, "Update");
             }
@@ -74,7 +74,7 @@ namespace UnityEngine
                 Routines.Remove(routine);
                 Advance(routine);
             }
-            foreach (MonoBehaviour behaviour in Behaviours())
+            foreach (MonoBehaviour behaviour in Behaviours().Where(b => b.started))
             {
                 Call(behaviour, "LateUpdate");
             }
