@@ -170,10 +170,10 @@ public class PlayerController : MonoBehaviour
             if (_mPlayer.Energy < 100f)
             {
                 _mPlayer.Energy += 0.1f;
-                if (_mPlayer.ComfortLevel <= 100f)
-                {
-                    _mPlayer.ComfortLevel += 1f;
-                }
+            }
+            if (_mPlayer.ComfortLevel <= 100f)
+            {
+                _mPlayer.ComfortLevel += 1f;
             }
             // Standing at the toilet clears old balloons before showing the mini-game.
             if (_mPlayer.IsPeeing)
@@ -186,6 +186,7 @@ public class PlayerController : MonoBehaviour
         else if (!_mPlayer.IsMiniGameActive)
         {
             _mPlayer.IsStaying = false;
+            _mPlayer.gameObject.GetComponent<Animator>().enabled = true;
             if (!_mPlayer.IsStuck)
             {
                 transform.position += new Vector3(_mPlayerSpeed, 0f, 0f);

@@ -142,6 +142,8 @@ public class GameTests
         Assert.False(Player.GetComponent<Animator>().enabled);
         Assert.Equal(energy + 1f, Player.Energy, 3);
         Assert.Equal(comfort + 10f, Player.ComfortLevel, 3);
+        Run(1, None);
+        Assert.True(Player.GetComponent<Animator>().enabled);
     }
 
     [Fact]
