@@ -101,13 +101,13 @@ public class PlayerController : MonoBehaviour
                 // Outside the toilet the bladder fills and stomach empties each frame.
                 _mPlayer.BladderLevel += 0.02f;
                 _mPlayer.Stomach -= 0.02f;
-                if (_mPlayer.BladderLevel >= 100f)
+                if (_mPlayer.BladderLevel >= PlayerProperties.MaxBladderLevel)
                 {
                     Debug.Log("BLADDER! GAME OVER!");
                     _mPlayer.Die();
                 }
                 // Energy can reach 101 since the check happens before adding.
-                if (_mPlayer.IsSleeping && _mPlayer.IsStaying && _mPlayer.Energy <= 100f)
+                if (_mPlayer.IsSleeping && _mPlayer.IsStaying && _mPlayer.Energy <= PlayerProperties.MaxEnergy)
                 {
                     _mPlayer.Energy += 1f;
                     _mSleepSound.Play();
@@ -141,7 +141,7 @@ public class PlayerController : MonoBehaviour
                 _mPlayer.LastAteTime = Time.time;
                 // Every frame of eating adds to the bladder, so long meals can end the game.
                 _mPlayer.BladderLevel += 1f;
-                if (_mPlayer.BladderLevel >= 100f)
+                if (_mPlayer.BladderLevel >= PlayerProperties.MaxBladderLevel)
                 {
                     Debug.Log("BLADDER! GAME OVER!");
                     _mPlayer.Die();
@@ -167,11 +167,11 @@ public class PlayerController : MonoBehaviour
         {
             _mPlayer.IsStaying = true;
             _mPlayer.gameObject.GetComponent<Animator>().enabled = false;
-            if (_mPlayer.Energy < 100f)
+            if (_mPlayer.Energy < PlayerProperties.MaxEnergy)
             {
                 _mPlayer.Energy += 0.1f;
             }
-            if (_mPlayer.ComfortLevel <= 100f)
+            if (_mPlayer.ComfortLevel <= PlayerProperties.MaxComfortLevel)
             {
                 _mPlayer.ComfortLevel += 1f;
             }
