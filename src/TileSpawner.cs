@@ -28,8 +28,8 @@ public class TileSpawner : MonoBehaviour
     {
         if (_mCurrentTiles.Count > _mTileLimit)
         {
-            GameObject removeWall = _mCurrentTiles.Dequeue();
-            Destroy(removeWall);
+            GameObject removeTile = _mCurrentTiles.Dequeue();
+            Destroy(removeTile);
         }
         // Tiles are laid ten units apart in spawn order.
         Vector3 position = new Vector3(_mCurrentIndex * 10, 0f);
