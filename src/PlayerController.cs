@@ -41,7 +41,7 @@ public class PlayerController : MonoBehaviour
         // Letterboxes or pillarboxes the camera to keep a fixed aspect; e.g. 16:9 gives
         // 1.778/2.165 ≈ 0.82 height.
         float targetAspect = 2.1653333f;
-        float windowAspect = (float)Screen.width / (float)Screen.height;
+        float windowAspect = (float)Screen.width / Screen.height;
         float scaleHeight = windowAspect / targetAspect;
         if (scaleHeight < 1.0f)
         {
@@ -54,11 +54,11 @@ public class PlayerController : MonoBehaviour
         }
         else
         {
-            float scalewidth = 1.0f / scaleHeight;
+            float scaleWidth = 1.0f / scaleHeight;
             Rect rect = _mCamera.rect;
-            rect.width = scalewidth;
+            rect.width = scaleWidth;
             rect.height = 1.0f;
-            rect.x = (1.0f - scalewidth) / 2.0f;
+            rect.x = (1.0f - scaleWidth) / 2.0f;
             rect.y = 0;
             _mCamera.rect = rect;
         }

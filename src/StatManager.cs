@@ -48,7 +48,7 @@ public class StatManager : MonoBehaviour
         _mComfortProgress.color = new Color(1 - _mComfortProgress.fillAmount, _mComfortProgress.fillAmount, 0f);
 
         // The bladder bar is inverted: empty bladder shows full and green.
-        _mBladderProgress.fillAmount = ((PlayerProperties.MaxBladderLevel - (_mPlayer.BladderLevel)) / PlayerProperties.MaxBladderLevel);
+        _mBladderProgress.fillAmount = ((PlayerProperties.MaxBladderLevel - _mPlayer.BladderLevel) / PlayerProperties.MaxBladderLevel);
         _mBladderProgress.color = new Color(1 - _mBladderProgress.fillAmount, _mBladderProgress.fillAmount, 0f);
     }
 }
