@@ -7,7 +7,7 @@ public class TileSpawner : MonoBehaviour
     private List<GroundTile> _mTileTypes;
     private int _mCurrentIndex;
     /// <summary>
-    /// Since the count is checked before adding, up to eight tiles exist before the oldest is
+    /// Since the count is checked before adding, up to seven tiles exist before the oldest is
     /// removed.
     /// </summary>
     private const int _mTileLimit = 6;
